@@ -1,0 +1,184 @@
+namespace KLP
+{
+    using System;
+    using System.Threading;
+    /// <summary>
+    /// Condition Type 
+    /// </summary>
+    public enum ConditionType
+    {
+        kIdle = 0,
+        kConnecting,
+        kActivation,
+        kDeactivation,
+        kWaitingClose,
+        kReconnect
+    }
+
+    /// <summary>
+    /// Tracks the connection state shared by the connect, reconnect, disconnect and messaging
+    /// threads.
+    /// </summary>
+    public class SocketConditionManager
+    {
+        private object idleLock = new object();
+        private object establishLock = new object();
+        private object closingLock = new object();
+        private object connectingLock = new object();
+        public ConditionType condition;
+
+        /// <summary>
+        /// True while a connection is being made, is up, or is being re-established; read under
+        /// establishLock.
+        /// </summary>
+        public bool ActiveCheck()
+        {
+            bool result = false;
+            object lockTarget = this.establishLock;
+
+            lock (lockTarget)
+            {
+                ConditionType conditionType = this.GetCondition();
+                switch (conditionType)
+                {
+                    case ConditionType.kConnecting:
+                    case ConditionType.kActivation:
+                    case ConditionType.kReconnect:
+                        result = true;
+                        break;
+                }
+                return result;
+            }
+        }
+        /// <summary>
+        /// Sets idle under idleLock and wakes every thread blocked in WaitCorrectCondition for
+        /// idle.
+        /// </summary>
+        public void Deactivate()
+        {
+            object lockTarget = this.idleLock;
+            lock (lockTarget)
+            {
+                this.SetCondition(ConditionType.kIdle);
+                Monitor.PulseAll(lockTarget);
+            }
+        }
+        /// <summary>
+        /// A graceful close waits for the peer (kWaitingClose); otherwise the state moves straight
+        /// to kDeactivation.
+        /// </summary>
+        public void Deactivating(bool graceful)
+        {
+            this.SetCondition(((!graceful) ? ConditionType.kDeactivation : ConditionType.kWaitingClose));
+        }
+        /// <summary>
+        /// True when the socket is expected to close, either waiting for a graceful close or being
+        /// replaced by a reconnect.
+        /// </summary>
+        public bool DisconnectCheck()
+        {
+            bool result = false;
+            object lockTarget = this.idleLock;
+            lock (lockTarget)
+            {
+                ConditionType conditionType = this.GetCondition();
+                switch (conditionType)
+                {
+                    case ConditionType.kWaitingClose:
+                    case ConditionType.kReconnect:
+                        result = true;
+                        break;
+                }
+                return result;
+            }
+
+        }
+        public ConditionType GetCondition()
+        {
+            return this.condition;
+        }
+        /// <summary>
+        /// Both closing states count, so a close already under way is not started again.
+        /// </summary>
+        public bool IsClosing()
+        {
+            ConditionType conditionType = this.GetCondition();
+            return ConditionType.kWaitingClose == conditionType || ConditionType.kDeactivation == conditionType;
+        }
+        public bool IsConnecting()
+        {
+            return this.GetCondition() == ConditionType.kConnecting;
+        }
+        public bool IsEstablished()
+        {
+            bool result = false;
+            object lockTarget = this.establishLock;
+
+            lock (lockTarget)
+            {
+                result = ConditionType.kActivation == this.GetCondition();
+            }
+
+            return result;
+
+        }
+        public bool IsIdle()
+        {
+            ConditionType conditionType = this.GetCondition();
+            return ConditionType.kIdle == conditionType;
+        }
+
+        public void SetConnecting()
+        {
+            this.SetCondition(ConditionType.kConnecting);
+        }
+
+        /// <summary>
+        /// Only kIdle can be waited for; any other condition returns false at once.
+        /// </summary>
+        public bool WaitCorrectCondition(ConditionType condition, int timeout)
+        {
+            var result = false;
+            switch (condition)
+            {
+                case  ConditionType.kIdle:
+                {
+                    object lockTarget = this.idleLock;
+                    lock (lockTarget)
+                        Monitor.Wait(lockTarget, timeout);
+                        result = this.IsIdle();
+                }
+                    break;
+            }
+
+            return result;
+        }
+        public void Activate()
+        {
+            this.SetCondition(ConditionType.kActivation);
+        }
+        public void SetCondition(ConditionType condition)
+        {
+            this.condition = condition;
+        }
+        public void SetReconnect()
+        {
+            this.SetCondition(ConditionType.kReconnect);
+        }
+        /// <summary>
+        /// Takes each lock in turn so that no holder of any of them sees a state other than idle
+        /// afterwards.
+        /// </summary>
+        public void Dispose()
+        {
+            lock (this.idleLock)
+                this.SetCondition(ConditionType.kIdle);
+            lock (this.establishLock)
+                this.SetCondition(ConditionType.kIdle);
+            lock (this.closingLock)
+                this.SetCondition(ConditionType.kIdle);
+            lock (this.connectingLock)
+                this.SetCondition(ConditionType.kIdle);
+        }
+    }
+}
