@@ -31,4 +31,12 @@ namespace KLP
         public ReqRemoveFriends reqRemoveFriends;
         public ReqFieldMessage reqFieldMessage;
     }
+
+    public class KLPMessageHeader
+    {
+    }
+
+    public class ReqFieldMessage
+    {
+    }
 }

@@ -110,6 +110,7 @@ namespace KLP
         public static void SendPong(long timeStamp, KLPClient client)
         {
             Pong pong = new Pong();
+            pong.TimeStamp = timeStamp;
 
             client.Send(pong);
         }

@@ -34,9 +34,8 @@ namespace KLP
                     object target = this.weakTarget.Target;
                     if (target != null)
                     {
-                        // The delegate is rebuilt by method name "OnRecv" on the target, not from
-                        // the stored method, so the target must declare a matching OnRecv.
-                        return ((EventHandler<TEventArgs>) Delegate.CreateDelegate(typeof(EventHandler<TEventArgs>), target, "OnRecv"));
+                        // The stored method is bound to the live target.
+                        return ((EventHandler<TEventArgs>) Delegate.CreateDelegate(typeof(EventHandler<TEventArgs>), target, this.method));
                     }
                     // Null means the target has been collected; callers must check before
                     // invoking.

@@ -166,6 +166,33 @@ namespace KLP
         }
     }
 
+    public class ReqWebGateway : IMessage, IRequest
+    {
+        public ReqWebGateway(ReqMessageType Type)
+        {
+            this.MessageType_ = Type;
+        }
+
+        private ReqMessageType MessageType_;
+        private RequestKey requestKey;
+
+        public ReqMessageType MessageType
+        {
+            get { return this.MessageType_; }
+        }
+
+        public MessageCategory Category
+        {
+            get { return MessageCategory.ClientToWebGateway; }
+        }
+
+        public RequestKey Key
+        {
+            get { return this.requestKey; }
+            set { this.requestKey = value; }
+        }
+    }
+
     // 하위 요청 객체
     public class ReqLogin : ReqGateway
     {

@@ -26,6 +26,39 @@ namespace KLP
         private object closingLock = new object();
         private object connectingLock = new object();
         public ConditionType condition;
+        private KLPClient client;
+        private DateTime aliveTime = DateTime.Now;
+
+        public SocketConditionManager(KLPClient client)
+        {
+            this.client = client;
+        }
+
+        /// <summary>
+        /// When a frame last arrived (see Alive).
+        /// </summary>
+        public DateTime AliveTime
+        {
+            get { return this.aliveTime; }
+        }
+
+        public void Alive()
+        {
+            this.aliveTime = DateTime.Now;
+        }
+
+        /// <summary>
+        /// Answers the server's ping with a pong carrying its timestamp.
+        /// </summary>
+        public void NotifyAliveToServer(long timeStamp)
+        {
+            PingPongSender.SendPong(timeStamp, this.client);
+        }
+
+        public bool IsClosingGraceful()
+        {
+            return ConditionType.kWaitingClose == this.GetCondition();
+        }
 
         /// <summary>
         /// True while a connection is being made, is up, or is being re-established; read under

@@ -328,6 +328,9 @@ namespace KLP
 
                     Pair<Queue<string>, int> data = new Pair<Queue<string>, int>(ipQueue, port);
 
+                    // Set before starting the thread, since the thread itself can move the state
+                    // to active or idle.
+                    this.socketConditionManager.SetConnecting();
                     try
                     {
                         connectThread = new Thread(new ParameterizedThreadStart(Connecting));
@@ -339,10 +342,6 @@ namespace KLP
                     {
                         client.Logger.Fatal(e.ToString());
                     }
-
-                    // Set after starting the thread; the thread itself can move the state to
-                    // active or idle.
-                    this.socketConditionManager.SetConnecting();
                     return true;
                 }
             }

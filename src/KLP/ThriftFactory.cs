@@ -1,4 +1,4 @@
-namespace KLP
+namespace KLP.Protocol
 {
     using System.Runtime.CompilerServices;
     using bridetia.klp.protocol;
