@@ -148,15 +148,15 @@ namespace KLP
 
         public void SetLogger(string levelName)
         {
-            KLPLogLevel level;
-            if (Enum.TryParse<KLPLogLevel>(levelName, true, out level) && Enum.IsDefined(typeof(KLPLogLevel), level))
+            foreach (KLPLogLevel level in Enum.GetValues(typeof(KLPLogLevel)))
             {
-                this.logger.Level = level;
+                if (string.Equals(level.ToString(), levelName, StringComparison.OrdinalIgnoreCase))
+                {
+                    this.logger.Level = level;
+                    return;
+                }
             }
-            else
-            {
-                this.logger.Warning("Unknown log level " + levelName);
-            }
+            this.logger.Warning("Unknown log level " + levelName);
         }
 
         public void PushEvent(KLPEvent klpEvent)

@@ -50,7 +50,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Every message received so far, unwrapped, in the order it came.
+        /// Every message received so far in the order it came, a ForwardMessage followed by what
+        /// it carried.
         /// </summary>
         public List<TBase> Received
         {
@@ -193,19 +194,13 @@ namespace GameServer
             {
                 Obfuscation.Deobfuscate(datagram.GetBody(), datagram.GetBody().Length, 0, Key);
             }
-            TBase message = Read(datagram);
-            bool wrapped = message is client_to_user_gateway.ForwardMessage;
+            TBase message = this.Record(port, datagram);
+            client_to_user_gateway.ForwardMessage forward = message as client_to_user_gateway.ForwardMessage;
+            bool wrapped = forward != null;
             if (wrapped)
             {
-                client_to_user_gateway.ForwardMessage forward = (client_to_user_gateway.ForwardMessage)message;
-                Console.WriteLine(port + " " + Describe(message));
                 datagram = Datagram.Deserialize(forward.Enveloped_message, forward.Enveloped_message.Length);
-                message = Read(datagram);
-            }
-            Console.WriteLine(port + " " + Describe(message));
-            lock (this.received)
-            {
-                this.received.Add(message);
+                message = this.Record(port, datagram);
             }
 
             short replyCategory = (short)(datagram.Category + 1);
@@ -251,10 +246,15 @@ namespace GameServer
             }
         }
 
-        private static TBase Read(Datagram datagram)
+        private TBase Record(string port, Datagram datagram)
         {
             TBase message = ThriftFactory.RequestThriftMessage(datagram.Category, datagram.Type);
             message.Read(new TProtocol(new MemoryStream(datagram.GetBody())));
+            Console.WriteLine(port + " " + Describe(message));
+            lock (this.received)
+            {
+                this.received.Add(message);
+            }
             return message;
         }
 
