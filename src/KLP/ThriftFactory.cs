@@ -1,5 +1,7 @@
 namespace KLP.Protocol
 {
+    // Not in KLP itself, where KLP's own ReqLogin, NtfLogout, MessageCategory and the like would win
+    // over the protocol classes that the using directives below import.
     using System.Runtime.CompilerServices;
     using bridetia.klp.protocol;
     using bridetia.klp.protocol.client_to_friends;
