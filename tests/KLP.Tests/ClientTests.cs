@@ -1,20 +1,16 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using bridetia.klp.protocol;
 using KLP;
-using Thrift.Protocol;
 using Xunit;
 using client_to_friends = bridetia.klp.protocol.client_to_friends;
 using client_to_lobby = bridetia.klp.protocol.client_to_lobby;
 using client_to_user_gateway = bridetia.klp.protocol.client_to_user_gateway;
 using client_to_web_gateway = bridetia.klp.protocol.client_to_web_gateway;
-using user_gateway_to_client = bridetia.klp.protocol.user_gateway_to_client;
 
 namespace KLP.Tests
 {
