@@ -234,15 +234,17 @@ namespace GameServer
                     key.SetValue(reply, message.GetType().GetProperty("Request_key").GetValue(message, null), null);
                 }
                 Console.WriteLine(port + " answers " + Describe(reply));
+                short replyType = datagram.Type;
                 if (wrapped)
                 {
                     reply = new user_gateway_to_client.ForwardMessage
                     {
-                        Enveloped_message = Datagram.Serialize(Serializer.Serialize(replyCategory, datagram.Type, reply))
+                        Enveloped_message = Datagram.Serialize(Serializer.Serialize(replyCategory, replyType, reply))
                     };
                     replyCategory = (short)MessageCategory.kUserGatewayToClient;
+                    replyType = (short)user_gateway_to_client.MessageType.kForwardMessage;
                 }
-                Send(socket, replyCategory, wrapped ? (short)user_gateway_to_client.MessageType.kForwardMessage : datagram.Type, reply);
+                Send(socket, replyCategory, replyType, reply);
             }
         }
 
