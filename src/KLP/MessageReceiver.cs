@@ -55,11 +55,13 @@ namespace KLP
                     if (0 >= messageLength)
                     {
                         client.Logger.Error("Message length is something wrong, length =< 0");
+                        client.Close(false);
                         break;
                     }
                     if (messageLength > this.buffer.Length)
                     {
                         client.Logger.Error("Message length is something wrong, length > " + this.buffer.Length);
+                        client.Close(false);
                         break;
                     }
                     if (Read(socket, this.buffer, messageLength) == false)
@@ -111,7 +113,8 @@ namespace KLP
                         int avail = socket.Available;                    
                         this.client.Logger.Trace("Available: " + avail);
 
-                        if (avail == 0)
+                        // A reset ends the connection, so it is not waited out.
+                        if (avail == 0 && se.SocketErrorCode != SocketError.ConnectionReset)
                         {
                             continue;
                         }
@@ -138,6 +141,12 @@ namespace KLP
                 catch (Exception e)
                 {
                     this.client.Logger.Debug(e.ToString());
+                    KLPEvent klpEvent;
+                    if (KLPEventFactory.MakeKLPEvent(KLPEventType.ErrorRecv, e, out klpEvent) == true)
+                    {
+                        this.client.PushEvent(klpEvent);
+                    }
+                    this.client.Close(false);
                     break;
                 }
             }

@@ -67,7 +67,10 @@ namespace KLP
         public Int16 ReadInt16()
         {
             byte[] bytes = new byte[2];
-            stream.Read(bytes, 0, bytes.Length);
+            if (stream.Read(bytes, 0, bytes.Length) < bytes.Length)
+            {
+                throw new EndOfStreamException("Fewer than two bytes left for an Int16");
+            }
 
             return BytesConversion.GetHostInt16(bytes);
         }

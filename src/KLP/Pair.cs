@@ -58,7 +58,10 @@ namespace KLP
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // From the same fields as Equals, so that equal pairs hash alike.
+            int firstHash = (this.first == null) ? 0 : this.first.GetHashCode();
+            int secondHash = (this.second == null) ? 0 : this.second.GetHashCode();
+            return firstHash * 31 + secondHash;
         }
     }
 }

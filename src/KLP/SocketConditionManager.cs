@@ -167,7 +167,8 @@ namespace KLP
         }
 
         /// <summary>
-        /// Only kIdle can be waited for; any other condition returns false at once.
+        /// Only kIdle can be waited for, and only while not idle already; any other condition
+        /// returns false at once.
         /// </summary>
         public bool WaitCorrectCondition(ConditionType condition, int timeout)
         {
@@ -178,8 +179,13 @@ namespace KLP
                 {
                     object lockTarget = this.idleLock;
                     lock (lockTarget)
-                        Monitor.Wait(lockTarget, timeout);
+                    {
+                        if (!this.IsIdle())
+                        {
+                            Monitor.Wait(lockTarget, timeout);
+                        }
                         result = this.IsIdle();
+                    }
                 }
                     break;
             }
@@ -200,12 +206,15 @@ namespace KLP
         }
         /// <summary>
         /// Takes each lock in turn so that no holder of any of them sees a state other than idle
-        /// afterwards.
+        /// afterwards, and wakes the threads waiting for idle.
         /// </summary>
         public void Dispose()
         {
             lock (this.idleLock)
+            {
                 this.SetCondition(ConditionType.kIdle);
+                Monitor.PulseAll(this.idleLock);
+            }
             lock (this.establishLock)
                 this.SetCondition(ConditionType.kIdle);
             lock (this.closingLock)

@@ -127,6 +127,8 @@ namespace KLP
             }
             catch (Exception exception)
             {
+                // A reconnect that fails is over too, so later events are not hidden.
+                this.isReconnectFlag = false;
                 this.socket.Close();
                 this.client.Logger.Trace(exception.ToString());
                 KLPEvent event2;
@@ -155,8 +157,8 @@ namespace KLP
             {
                 this.client.Auth();
             }
-            // Cleared only here, so Connected and Disconnected events stay hidden until a
-            // reconnect finishes connecting.
+            // Cleared here, or when every address fails, so Connected and Disconnected events
+            // stay hidden until a reconnect finishes connecting.
             this.isReconnectFlag = false;
         }
 

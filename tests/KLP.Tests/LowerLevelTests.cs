@@ -82,6 +82,64 @@ namespace KLP.Tests
             listener.Stop();
         }
 
+        /// <summary>
+        /// A message that can't be read, and a reset by the peer, each give ErrorRecv and then
+        /// close the client.
+        /// </summary>
+        [Fact]
+        public void AnUnreadableMessageOrAResetIsReportedAndClosesTheClient()
+        {
+            foreach (bool reset in new bool[] { false, true })
+            {
+                TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                KLPClient client = new KLPClient();
+                List<KLPEvent> events = new List<KLPEvent>();
+                client.AddEventHandler((sender, e) => events.Add(e));
+                client.Connect(new string[] { "127.0.0.1" }, ((IPEndPoint)listener.LocalEndpoint).Port);
+                Socket socket = listener.AcceptSocket();
+                Action<KLPEventType> waitFor = type =>
+                {
+                    DateTime end = DateTime.Now.AddSeconds(10);
+                    while (!events.Exists(e => e.Type == type) && DateTime.Now < end)
+                    {
+                        client.Update();
+                        Thread.Sleep(10);
+                    }
+                };
+                waitFor(KLPEventType.Connected);
+                if (reset)
+                {
+                    socket.LingerState = new LingerOption(true, 0);
+                    socket.Close();
+                }
+                else
+                {
+                    // A string field whose 9 bytes never come.
+                    socket.Send(Frame(15, new byte[] { 11, 0, 1, 0, 0, 0, 9 }));
+                }
+                waitFor(KLPEventType.Disconnected);
+
+                Assert.Equal(new List<KLPEventType> { KLPEventType.Connected, KLPEventType.ErrorRecv, KLPEventType.Disconnected }, events.ConvertAll(e => e.Type));
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void EqualPairsAreOneKey()
+        {
+            Assert.Single(new HashSet<Pair<string, int>> { new Pair<string, int>("a", 1), new Pair<string, int>("a", 1) });
+        }
+
+        [Fact]
+        public void WaitingForIdleWhenIdleReturnsAtOnce()
+        {
+            SocketConditionManager manager = new SocketConditionManager(null);
+            DateTime start = DateTime.Now;
+            Assert.True(manager.WaitCorrectCondition(ConditionType.kIdle, 3000));
+            Assert.True(DateTime.Now - start < TimeSpan.FromSeconds(1));
+        }
+
         private static byte[] Body(TBase message)
         {
             return Serializer.Serialize(0, 0, message).GetBody();
