@@ -27,7 +27,7 @@ namespace KLP
         /// <summary>
         /// Connect attempt timeout per address in milliseconds (1000).
         /// </summary>
-        private const int timeOut = 0x3e8;
+        private const int timeOut = 1000;
 
         public SocketConnectionManager(SocketConditionManager socketConditionManager, KLPClient client)
         {
@@ -85,14 +85,14 @@ namespace KLP
                 }
 
                 Pair<Queue<string>, int> pair = ipInfo as Pair<Queue<string>, int>;
-                Queue<string> first = pair.First;
-                int second = pair.Second;
+                Queue<string> ipQueue = pair.First;
+                int port = pair.Second;
                 do
                 {
-                    string str = first.Dequeue();
+                    string ip = ipQueue.Dequeue();
                     this.InitializeSocket();
                     IAsyncResult result =
-                        this.socket.BeginConnect(str, second, new AsyncCallback(this.client.ConnectionSuccess),
+                        this.socket.BeginConnect(ip, port, new AsyncCallback(this.client.ConnectionSuccess),
                             this.socket);
                     result.AsyncWaitHandle.WaitOne(timeOut);
                     // A completed result with no remote end point counts as a failure, because a
@@ -100,11 +100,11 @@ namespace KLP
                     if (result.IsCompleted && (this.socket.RemoteEndPoint != null))
                     {
                         this.socketConditionManager.Activate();
-                        KLPEvent @event;
-                        if (KLPEventFactory.MakeKLPEvent(KLPEventType.Connected, this.socket.RemoteEndPoint, out @event) &&
+                        KLPEvent klpEvent;
+                        if (KLPEventFactory.MakeKLPEvent(KLPEventType.Connected, this.socket.RemoteEndPoint, out klpEvent) &&
                             !this.isReconnectFlag)
                         {
-                            this.client.PushEvent(@event);
+                            this.client.PushEvent(klpEvent);
                         }
 
                         // Sender and receiver are created only after the state is active, since
@@ -120,10 +120,10 @@ namespace KLP
                     // tried.
                     this.socketConditionManager.Deactivate();
                     Thread.Sleep(1);
-                } while (first.Count > 0);
+                } while (ipQueue.Count > 0);
                 // When every address fails, a timeout socket error is thrown so the handler below
                 // raises an ErrorConnect event.
-                throw new SocketException(10060);
+                throw new SocketException((int)SocketError.TimedOut);
             }
             catch (Exception exception)
             {
@@ -131,10 +131,10 @@ namespace KLP
                 this.isReconnectFlag = false;
                 this.socket.Close();
                 this.client.Logger.Trace(exception.ToString());
-                KLPEvent event2;
-                if (KLPEventFactory.MakeKLPEvent(KLPEventType.ErrorConnect, exception, out event2))
+                KLPEvent klpEvent;
+                if (KLPEventFactory.MakeKLPEvent(KLPEventType.ErrorConnect, exception, out klpEvent))
                 {
-                    this.client.PushEvent(event2);
+                    this.client.PushEvent(klpEvent);
                 }
             }
         }
@@ -181,9 +181,7 @@ namespace KLP
         /// </summary>
         public void TryClose(bool graceful)
         {
-            object obj2;
-            Monitor.Enter(obj2 = this.disconnectLock);
-            try
+            lock (this.disconnectLock)
             {
                 if (this.socketConditionManager.IsIdle() || this.socketConditionManager.IsClosing())
                 {
@@ -206,10 +204,6 @@ namespace KLP
                         throw;
                     }
                 }
-            }
-            finally
-            {
-                Monitor.Exit(obj2);
             }
         }
 
@@ -238,12 +232,12 @@ namespace KLP
             this.socketConditionManager.Deactivate();
             this.client.Logger.Trace("Reconnect Flag : " + this.isReconnectFlag.ToString());
 
-            KLPEvent @event;
+            KLPEvent klpEvent;
             // Suppressed during a reconnect, like the Connected event.
-            if (KLPEventFactory.MakeKLPEvent(KLPEventType.Disconnected, null, out @event) && !this.isReconnectFlag)
+            if (KLPEventFactory.MakeKLPEvent(KLPEventType.Disconnected, null, out klpEvent) && !this.isReconnectFlag)
             {
                 this.client.Logger.Debug("[DisConnection] push event -> Disconnect");
-                this.client.PushEvent(@event);
+                this.client.PushEvent(klpEvent);
             }
         }
         private void InitializeSocket()
@@ -259,27 +253,24 @@ namespace KLP
         /// </summary>
         private void Reconnecting(object ipInfo)
         {
-            object obj2;
-            Monitor.Enter(obj2 = this.reconnectLock);
-            try
+            lock (this.reconnectLock)
             {
-                this.TryClose(false);
-                // TryConnect proceeds only from idle, so the disconnect must complete first.
-                this.disconnectThread.Join();
+                try
+                {
+                    this.TryClose(false);
+                    // TryConnect proceeds only from idle, so the disconnect must complete first.
+                    this.disconnectThread.Join();
 
-                Pair<string, int> data = ipInfo as Pair<string, int>;
-                string first = data.First;
-                int second = data.Second;
+                    Pair<string, int> data = ipInfo as Pair<string, int>;
+                    string ip = data.First;
+                    int port = data.Second;
 
-                this.TryConnect(first, second);
-            }
-            catch (Exception ex)
-            {
-                this.client.Logger.Debug(ex.ToString());
-            }
-            finally
-            {
-                Monitor.Exit(obj2);
+                    this.TryConnect(ip, port);
+                }
+                catch (Exception ex)
+                {
+                    this.client.Logger.Debug(ex.ToString());
+                }
             }
         }
 
@@ -316,9 +307,7 @@ namespace KLP
                 return false;
             }
 
-            object obj2;
-            Monitor.Enter(obj2 = this.connectLock);
-            try
+            lock (this.connectLock)
             {
                 if (this.socketConditionManager.IsIdle())
                 {
@@ -346,10 +335,6 @@ namespace KLP
                     }
                     return true;
                 }
-            }
-            finally
-            {
-                Monitor.Exit(obj2);
             }
 
             client.Logger.Error("Can't try to connect. Client is not Idle state");
