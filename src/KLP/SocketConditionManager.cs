@@ -67,9 +67,7 @@ namespace KLP
         public bool ActiveCheck()
         {
             bool result = false;
-            object lockTarget = this.establishLock;
-
-            lock (lockTarget)
+            lock (this.establishLock)
             {
                 ConditionType conditionType = this.GetCondition();
                 switch (conditionType)
@@ -89,11 +87,10 @@ namespace KLP
         /// </summary>
         public void Deactivate()
         {
-            object lockTarget = this.idleLock;
-            lock (lockTarget)
+            lock (this.idleLock)
             {
                 this.SetCondition(ConditionType.kIdle);
-                Monitor.PulseAll(lockTarget);
+                Monitor.PulseAll(this.idleLock);
             }
         }
         /// <summary>
@@ -102,7 +99,7 @@ namespace KLP
         /// </summary>
         public void Deactivating(bool graceful)
         {
-            this.SetCondition(((!graceful) ? ConditionType.kDeactivation : ConditionType.kWaitingClose));
+            this.SetCondition(!graceful ? ConditionType.kDeactivation : ConditionType.kWaitingClose);
         }
         /// <summary>
         /// True when the socket is expected to close, either waiting for a graceful close or being
@@ -111,8 +108,7 @@ namespace KLP
         public bool DisconnectCheck()
         {
             bool result = false;
-            object lockTarget = this.idleLock;
-            lock (lockTarget)
+            lock (this.idleLock)
             {
                 ConditionType conditionType = this.GetCondition();
                 switch (conditionType)
@@ -145,9 +141,7 @@ namespace KLP
         public bool IsEstablished()
         {
             bool result = false;
-            object lockTarget = this.establishLock;
-
-            lock (lockTarget)
+            lock (this.establishLock)
             {
                 result = ConditionType.kActivation == this.GetCondition();
             }
@@ -177,12 +171,11 @@ namespace KLP
             {
                 case  ConditionType.kIdle:
                 {
-                    object lockTarget = this.idleLock;
-                    lock (lockTarget)
+                    lock (this.idleLock)
                     {
                         if (!this.IsIdle())
                         {
-                            Monitor.Wait(lockTarget, timeout);
+                            Monitor.Wait(this.idleLock, timeout);
                         }
                         result = this.IsIdle();
                     }
