@@ -40,8 +40,8 @@ namespace KLP
                 {
                     Thread.Sleep(1);
                     // length 읽기.
-                    byte[] notNetworkByteOrder = new byte[4];
-                    if (Read(socket, notNetworkByteOrder, 4) == false)
+                    byte[] lengthBytes = new byte[4];
+                    if (Read(socket, lengthBytes, 4) == false)
                     {
                         client.Logger.Error("The socket closed by peer(host)");
                         client.Close(false);
@@ -51,7 +51,7 @@ namespace KLP
                     conditionManager.Alive();
 
                     // Network Byte Order -> Host Byte Order
-                    int messageLength = BytesConversion.GetHostInt32(notNetworkByteOrder);
+                    int messageLength = BytesConversion.GetHostInt32(lengthBytes);
                     if (0 >= messageLength)
                     {
                         client.Logger.Error("Message length is something wrong, length =< 0");

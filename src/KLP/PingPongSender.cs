@@ -100,11 +100,11 @@ namespace KLP
     {
         public static void SendPing(RequestKey key, long timeStamp, KLPClient client)
         {
-            Ping ready = new Ping();
-            ready.TimeStamp = timeStamp;
-            ready.Key = key;
+            Ping ping = new Ping();
+            ping.TimeStamp = timeStamp;
+            ping.Key = key;
 
-            client.Send(ready);
+            client.Send(ping);
         }
 
         public static void SendPong(long timeStamp, KLPClient client)

@@ -27,8 +27,8 @@ namespace KLP
                         break;
                     case PrivateMessageType.ClientLogLevel:
                         {
-                            ClientLogLevel message2 = privateMessage as ClientLogLevel;
-                            client.SetLogger(message2.logLevelString);                      
+                            ClientLogLevel clientLogLevel = privateMessage as ClientLogLevel;
+                            client.SetLogger(clientLogLevel.logLevelString);                      
                         }
                         break;
 

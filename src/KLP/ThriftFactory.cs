@@ -43,39 +43,39 @@ namespace KLP.Protocol
             // The category number picks which per-category MessageType enum the type number is
             // converted to, so the same type number means different messages in different
             // categories.
-            MessageCategory em = EnumConverter.GetEnum<MessageCategory>((int) category);
-            switch (em)
+            MessageCategory messageCategory = EnumConverter.GetEnum<MessageCategory>(category);
+            switch (messageCategory)
             {
                 case MessageCategory.kUserGatewayToClient:
                     user_gateway_to_client.MessageType user_gateway_to_Client_type =
-                        EnumConverter.GetEnum<user_gateway_to_client.MessageType>((int) type);
+                        EnumConverter.GetEnum<user_gateway_to_client.MessageType>(type);
                     return FromUserGatewayThrift(user_gateway_to_Client_type);
 
                 case MessageCategory.kLobbyToClient:
                     lobby_to_client.MessageType lobby_to_Client_type =
-                        EnumConverter.GetEnum<lobby_to_client.MessageType>((int) type);
+                        EnumConverter.GetEnum<lobby_to_client.MessageType>(type);
                     return FromLobbyThrift(lobby_to_Client_type);
 
                 case MessageCategory.kRoomToClient:
                     room_to_client.MessageType room_to_Client_type =
-                        EnumConverter.GetEnum<room_to_client.MessageType>((int) type);
+                        EnumConverter.GetEnum<room_to_client.MessageType>(type);
                     return FromRoomThrift(room_to_Client_type);
 
                 case MessageCategory.kWebGatewayToClient:
                     web_gateway_to_client.MessageType web_gateway_to_Client_type =
-                        EnumConverter.GetEnum<web_gateway_to_client.MessageType>((int) type);
+                        EnumConverter.GetEnum<web_gateway_to_client.MessageType>(type);
                     return FromWebGatewayThrift(web_gateway_to_Client_type);
 
                 // Contents-to-contents traffic is accepted in both directions, so it appears here
                 // and in RequestThriftMessage.
                 case MessageCategory.kContentsToContents:
                     contents_to_contents.MessageType contents_to_Contents_type =
-                        EnumConverter.GetEnum<contents_to_contents.MessageType>((int) type);
+                        EnumConverter.GetEnum<contents_to_contents.MessageType>(type);
                     return FromContentsToContentsThrift(contents_to_Contents_type);
 
                 case MessageCategory.kFriendsToClient:
                     friends_to_client.MessageType friends_to_Client_type =
-                        EnumConverter.GetEnum<friends_to_client.MessageType>((int) type);
+                        EnumConverter.GetEnum<friends_to_client.MessageType>(type);
                     return FromFriendsThrift(friends_to_Client_type);
             }
 
@@ -222,37 +222,37 @@ namespace KLP.Protocol
         /// </summary>
         public static TBase RequestThriftMessage(short category, short type)
         {
-            MessageCategory em = EnumConverter.GetEnum<MessageCategory>((int) category);
-            switch (em)
+            MessageCategory messageCategory = EnumConverter.GetEnum<MessageCategory>(category);
+            switch (messageCategory)
             {
                 case MessageCategory.kClientToUserGateway:
                     client_to_user_gateway.MessageType client_to_user_gateway_type =
-                        EnumConverter.GetEnum<client_to_user_gateway.MessageType>((int) type);
+                        EnumConverter.GetEnum<client_to_user_gateway.MessageType>(type);
                     return ToUserGatewayThrift(client_to_user_gateway_type);
 
                 case MessageCategory.kClientToLobby:
                     client_to_lobby.MessageType client_to_lobby_type =
-                        EnumConverter.GetEnum<client_to_lobby.MessageType>((int) type);
+                        EnumConverter.GetEnum<client_to_lobby.MessageType>(type);
                     return ToLobbyThrift(client_to_lobby_type);
 
                 case MessageCategory.kClientToRoom:
                     client_to_room.MessageType client_to_room_type =
-                        EnumConverter.GetEnum<client_to_room.MessageType>((int) type);
+                        EnumConverter.GetEnum<client_to_room.MessageType>(type);
                     return ToRoomThrift(client_to_room_type);
 
                 case MessageCategory.kClientToWebGateway:
                     client_to_web_gateway.MessageType client_to_web_gateway_type =
-                        EnumConverter.GetEnum<client_to_web_gateway.MessageType>((int) type);
+                        EnumConverter.GetEnum<client_to_web_gateway.MessageType>(type);
                     return ToWebGatewayThrift(client_to_web_gateway_type);
 
                 case MessageCategory.kContentsToContents:
                     contents_to_contents.MessageType contents_to_contents_type =
-                        EnumConverter.GetEnum<contents_to_contents.MessageType>((int) type);
+                        EnumConverter.GetEnum<contents_to_contents.MessageType>(type);
                     return ToContentsToContentsThrift(contents_to_contents_type);
 
                 case MessageCategory.kClientToFriends:
                     client_to_friends.MessageType client_to_friends_type =
-                        EnumConverter.GetEnum<client_to_friends.MessageType>((int) type);
+                        EnumConverter.GetEnum<client_to_friends.MessageType>(type);
                     return ToFriendsThrift(client_to_friends_type);
             }
 
